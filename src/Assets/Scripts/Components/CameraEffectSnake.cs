@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Эффект камеры (задаётся в инспекторе уровня)
+/// </summary>
+public class CameraEffectSnake : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Звуки взрывов уровня (задаётся в инспекторе уровня)
+/// </summary>
+public class SoundExplosion : MonoBehaviour
+{
+}

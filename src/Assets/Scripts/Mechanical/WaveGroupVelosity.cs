@@ -1,0 +1,9 @@
+/// <summary>
+/// Скорость группы волны
+/// </summary>
+public enum WaveGroupVelosity
+{
+	SLOW,
+	NORMAL,
+	FAST
+}

@@ -1,0 +1,6 @@
+public interface IGameManager
+{
+	ManagerStatus status { get; }
+
+	void Startup();
+}

@@ -1,0 +1,6 @@
+public enum ManagerStatus
+{
+	Initializing,
+	Loading,
+	Started
+}

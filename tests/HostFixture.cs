@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// engine state is static: tests run one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestHost
+{
+	// a fresh persistent folder and engine, then the host started (LevelScene loaded)
+	public static void Begin()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "rtltd-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Application.persistentDataPath = dir;
+		EngineLoop.Reset();
+		Host.Start();
+	}
+
+	// runs the commands; returns everything printed while they ran
+	public static string Run(params string[] commands)
+	{
+		TextWriter before = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			foreach (string command in commands)
+				Host.Run(command);
+		}
+		finally
+		{
+			Console.SetOut(before);
+		}
+		return output.ToString();
+	}
+}
