@@ -57,6 +57,16 @@ public class TowerTests
 		Assert.True(OnlyTower().DamageLog > 0f);
 	}
 
+	// a flamethrower beside the road (short range) burns down the soldiers of wave 1 before any reaches the end
+	[Fact]
+	public void FlameThrowerBesideTheRoadKillsSoldiers()
+	{
+		StartLevel();
+		TestHost.Run("mouse -7.5 0.5", "key Alpha6", "wait 6", "click Managers ButtonClick_WAVE", "wait 25");
+		Assert.True(Count("Soldier_1") <= 1);
+		Assert.Contains("label_Health: HEALTH 20", TestHost.Run("show"));
+	}
+
 	// select, upgrade with E, target type with Q, sell with Backspace
 	[Fact]
 	public void TowerPanelUpgradesAndSells()

@@ -32,6 +32,7 @@ public static partial class Level01Builder
 		managers.AddComponent<Managers>();
 		el.CameraMain = camera;
 		el.cameraEffectSnake = cam.AddComponent<CameraEffectSnake>();
+		cam.AddComponent<DragObject>();
 		el.soundExplosion = Go("soundExplosion", managers).AddComponent<SoundExplosion>();
 		BuildLevelData(dl, el);
 		BuildAudio(ea, managers);
@@ -169,6 +170,10 @@ public static partial class Level01Builder
 		ea.SliderSound = Slide("SliderSound", setting, 0f, 1f);
 		el.label_Sound = Label("label_Sound", ea.SliderSound.gameObject);
 		el.SliderSpeed = Slide("SliderSpeed", setting, 1f, 4f);
+		// OnValueChanged of the sliders
+		ea.SliderMusic.onValueChanged.AddListener(v => ea.MusicVolume());
+		ea.SliderSound.onValueChanged.AddListener(v => ea.SoundVolume());
+		el.SliderSpeed.onValueChanged.AddListener(v => el.GameSpeed());
 		Btn("Button_GameLog", setting);
 		Btn("Button_GameReplay", setting);
 

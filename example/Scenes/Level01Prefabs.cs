@@ -217,6 +217,9 @@ public static partial class Level01Builder
 		t.sndFire.loop = loopFire;
 		t.spriteBaseRadius = Go("spriteBaseRadius", p).AddComponent<SpriteRenderer>();
 		t.spriteRadius = Go("spriteRadius", p).AddComponent<SpriteRenderer>();
+		// hidden until the tower shows them
+		t.spriteBaseRadius.gameObject.SetActive(false);
+		t.spriteRadius.gameObject.SetActive(false);
 		GameObject canvas = Go("CanvasTower", p);
 		CanvasTower ct = canvas.AddComponent<CanvasTower>();
 		ct.progressHellFireStatus = Go("progressHellFireStatus", canvas).AddComponent<Image>();

@@ -284,6 +284,7 @@ namespace UnityEngine
 					Scheduler.Resume("fixed");
 					Time.inFixedStep = false;
 				}
+				RunStarts();
 				ForEachStarted("Update");
 				Scheduler.Resume("update");
 				ForEachStarted("LateUpdate");

@@ -1,5 +1,7 @@
 // Stand-in for Unity: RectTransform and the UnityEngine.UI components the game touches; they keep their state, nothing is drawn.
+using System.Collections.Generic;
 using UnityEngine.EventSystems;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -23,6 +25,27 @@ namespace UnityEngine
 	public interface ICanvasRaycastFilter
 	{
 		bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
+	}
+}
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call)
+		{
+			calls.Add(call);
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in calls.ToArray())
+				call(arg0);
+		}
 	}
 }
 
@@ -136,11 +159,25 @@ namespace UnityEngine.UI
 			set { m_MaxValue = value; }
 		}
 
+		// a changed value is sent to the listeners (the scene's OnValueChanged)
 		public float value
 		{
 			get { return m_Value; }
-			set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+			set
+			{
+				float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+				if (v == m_Value)
+					return;
+				m_Value = v;
+				onValueChanged.Invoke(v);
+			}
 		}
+
+		public class SliderEvent : UnityEvent<float>
+		{
+		}
+
+		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 	}
 
 	public class Scrollbar : Selectable
