@@ -180,10 +180,6 @@ public static class Host
 			return int.Parse(arg, CultureInfo.InvariantCulture);
 		if (type == typeof(float))
 			return float.Parse(arg, CultureInfo.InvariantCulture);
-		if (type == typeof(bool))
-			return bool.Parse(arg);
-		if (type.IsEnum)
-			return Enum.Parse(type, arg, true);
 		return arg;
 	}
 
@@ -200,7 +196,7 @@ public static class Host
 					Console.WriteLine("pointer: " + objectName + " is not hit");
 					return;
 				}
-		PointerEventData data = new PointerEventData(EventSystem.current) { pointerId = -1 };
+		PointerEventData data = new PointerEventData { pointerId = -1 };
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			bool handled = false;

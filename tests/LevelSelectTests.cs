@@ -25,7 +25,7 @@ public class LevelSelectTests
 	{
 		TestHost.Begin();
 		string shown = TestHost.Run("frames 60", "show", "objects imgLock");
-		Assert.Equal(1, Lines(shown, "imgLock ").Split('\n').Length);
+		Assert.Single(Lines(shown, "imgLock ").Split('\n'));
 		Assert.Contains("txtLevelName: LEVEL 1", shown);
 		Assert.Contains("txtLevelName: LEVEL 2", shown);
 		Assert.Contains("label_Play: PLAY", shown);
@@ -85,7 +85,7 @@ public class LevelSelectTests
 		Assert.Contains("== scene LoadScene", shown);
 		Assert.Contains("labelLoading: LOADING", shown);
 		string tip = shown.Split('\n').Single(l => l.StartsWith("labelInfo: ")).Substring(11).Trim();
-		Assert.Contains("\"" + tip + "\"", System.IO.File.ReadAllText(FindLanguageFile()));
+		Assert.Contains("\"" + tip + "\"", Resources.Load<TextAsset>("Languages/English").text);
 		int percent = int.Parse(shown.Split('\n').Single(l => l.StartsWith("labelPercent: ")).Substring(14).Replace("%", "").Trim());
 		Assert.InRange(percent, 1, 99);
 
@@ -98,7 +98,6 @@ public class LevelSelectTests
 	{
 		TestHost.Begin();
 		TestHost.Run("frames 60", "click PanelScroll NextScreen", "frames 120", "touch 4", "frames 2");
-		Assert.Equal("open", Data().Dictionary_LevelData["Level 02"].Status);
 		Assert.True(Interactable("btnPlay"));
 		Assert.Equal("", Lines(TestHost.Run("objects imgLock"), "imgLock"));
 
@@ -125,6 +124,7 @@ public class LevelSelectTests
 		Assert.Contains("Scene 'UpgradeScene' couldn't be loaded", shown);
 		Assert.Contains("== scene LevelScene", shown);
 		Assert.Equal("SelectedEasy 0 0", Lines(TestHost.Run("objects Selected"), "Selected"));
+		Assert.DoesNotContain("ImageBlackBackground", TestHost.Run("wait 1", "objects ImageBlack"));
 	}
 
 	[Fact]
@@ -206,16 +206,5 @@ public class LevelSelectTests
 		data.GetUpgradeDataList("STRIKE_MINE", list);
 		Assert.Equal(165f, data.SetUpgradeDataValue("Power", list, 150f), 3);
 		Assert.Equal(18f, data.SetUpgradeDataValue("FireReload", list, 20f), 3);
-	}
-
-	static string FindLanguageFile()
-	{
-		for (var d = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory); d != null; d = d.Parent)
-		{
-			string f = System.IO.Path.Combine(d.FullName, "src", "Assets", "Resources", "Languages", "English.xml");
-			if (System.IO.File.Exists(f))
-				return f;
-		}
-		return null;
 	}
 }

@@ -67,9 +67,8 @@ public class LevelTests
 	[Fact]
 	public void WavesSpawnGroupsInFormationAlongTheirLanes()
 	{
-		Start();
-		Managers.dataManager.UserData.SelectedDifficulty = "hard";
-		string shown = TestHost.Run("load Level 01", "frames 120", "click Managers ButtonClick_WAVE", "frames 3", "show", "objects Soldier_1");
+		TestHost.Begin();
+		string shown = TestHost.Run("frames 60", "click LevelScene ButtonClick_HARD", "load Level 01", "frames 120", "click Managers ButtonClick_WAVE", "frames 3", "show", "objects Soldier_1");
 		Assert.Contains("label_Info_Air: AIR RAID IN 1 WAVE", shown);
 		Assert.DoesNotContain("PRESS THE WAVE BUTTON", shown);
 		Assert.Single(Lines(shown, "Soldier_1 "));
@@ -172,28 +171,25 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void VictoryWritesScoreOpensNextLevelAndReturnsToLevelSelect()
+	public void VictoryWritesScoreOpensNextLevelAndReturnsToLevelSelectAfterTheWinMusic()
 	{
 		Start();
 		Button wave = GameObject.Find("buttonWave").GetComponent<Button>();
-		string shown = "";
-		for (int i = 0; i < 200 && !shown.Contains("HIGH SCORE"); i++)
+		for (int i = 0; i < 200 && !Managers.engineLevel.isLevelEnd; i++)
 		{
-			if (wave.interactable)
-			{
-				TestHost.Run("click Managers ButtonClick_WAVE");
-			}
-			TestHost.Run("frames 30");
+			TestHost.Run(wave.interactable ? "click Managers ButtonClick_WAVE" : "frames 1", "frames 30");
 			KillAll();
-			shown = TestHost.Run("show");
 		}
-		Assert.Contains("label_Info_Wave: HIGH SCORE", shown);
+		Assert.Contains("label_Info_Wave: HIGH SCORE", TestHost.Run("show"));
 		DataManager.LevelData level = Managers.dataManager.Dictionary_LevelData["Level 01"];
 		Assert.Equal("3", level.Dictionary_DifficultyData["medium"].Dictionary_Data["award"]);
 		Assert.Equal("5", level.Dictionary_DifficultyData["medium"].Dictionary_Data["achivements"]);
 		Assert.Equal("open", Managers.dataManager.Dictionary_LevelData["Level 02"].Status);
 
-		shown = TestHost.Run("wait 16", "frames 60", "show");
+		// full health: the 12 s win music, longer than the 7 s default, decides the exit delay
+		Assert.Equal("MUSIC_WIN_20", Managers.engineAudio.MusicFx.clip.name);
+		Assert.Contains("== scene Level 01", TestHost.Run("wait 11", "show"));
+		string shown = TestHost.Run("wait 2", "frames 60", "show");
 		Assert.Contains("== scene LevelScene", shown);
 		Assert.Matches(@"txtPointsValue: +\d", shown);
 		Assert.Contains("txtHealthValue: 20", shown);
@@ -239,8 +235,9 @@ public class LevelTests
 		Assert.DoesNotContain("label_FPS:", shown);
 		Managers.dataManager.UserData.DisplayTime = true;
 		Managers.dataManager.UserData.DisplayFPS = true;
-		shown = TestHost.Run("load Level 01", "frames 120", "show");
+		shown = TestHost.Run("load Level 01", "wait 3", "show");
 		Assert.Matches(@"label_Time: \d", shown);
-		Assert.Contains("label_FPS: ", shown);
+		Assert.Contains("label_FPS: 60", shown);
+		Assert.Contains("label_FPS_MIN: 60", shown);
 	}
 }

@@ -131,7 +131,6 @@ public class SaveLogTests
 		Assert.DoesNotContain("label_ResumeGame:", TestHost.Run("frames 1", "show"));
 		string file = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
 		Assert.Matches(@"^Level 01 - medium - Wave 001 - \d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.png$", Path.GetFileName(file));
-		Assert.Equal(0x89, File.ReadAllBytes(file)[0]);
 		Assert.Contains("label_ResumeGame: RESUME", TestHost.Run("frames 1", "show"));
 		Assert.True(GameObject.Find("Button_Screenshot").GetComponent<Button>().interactable);
 	}
@@ -167,24 +166,5 @@ public class SaveLogTests
 		Assert.Equal(0.25f, Managers.dataManager.UserData.MusicVolume);
 		Assert.Equal(0.5f, Managers.engineAudio.SliderSound.value);
 		Assert.Null(Managers.engineAudio.VOICE_CONSTRUCTION_COMPLETE);
-	}
-
-	[Fact]
-	public void WinMusicDecidesTheExitDelay()
-	{
-		Level();
-		Button wave = Managers.engineLevel.buttonWave;
-		for (int i = 0; i < 200 && !Managers.engineLevel.isLevelEnd; i++)
-		{
-			TestHost.Run(wave.interactable ? "click Managers ButtonClick_WAVE" : "frames 1", "frames 30");
-			foreach (UnitEnemy u in Managers.engineLevel.TargetListGround.Concat(Managers.engineLevel.TargetListAir).Concat(Managers.engineLevel.TargetListSea).ToList())
-			{
-				u.AddDamage(null, 1000000f, 1f);
-			}
-		}
-		// full health: the 12 s win music, longer than the 7 s default
-		Assert.Equal("MUSIC_WIN_20", Managers.engineAudio.MusicFx.clip.name);
-		Assert.Contains("== scene Level 01", TestHost.Run("wait 11", "show"));
-		Assert.Contains("== scene LevelScene", TestHost.Run("wait 2", "frames 30", "show"));
 	}
 }

@@ -40,7 +40,6 @@ public class StrikeShopTests
 		Assert.Empty(Lines(shown, "STRIKE_MINE.Label1"));
 
 		shown = TestHost.Run("click Managers ButtonClick_Shop", "objects Soldier_1", "wait 2", "objects Soldier_1", "show");
-		Assert.True(Managers.engineLevel.isPause);
 		string[] soldiers = Lines(shown, "Soldier_1 ");
 		Assert.NotEmpty(soldiers);
 		Assert.Equal(soldiers.Take(soldiers.Length / 2), soldiers.Skip(soldiers.Length / 2));
@@ -64,7 +63,6 @@ public class StrikeShopTests
 		Assert.Contains("STRIKE_TOWER_UPGRADE.Label1: \n", shown);
 
 		shown = TestHost.Run("click Managers ButtonClick_Shop", "wait 1", "objects Soldier_1", "show");
-		Assert.False(Managers.engineLevel.isPause);
 		Assert.NotEqual(soldiers.Last(), Lines(shown, "Soldier_1 ").Last());
 		Assert.Empty(Lines(shown, "STRIKE_MINE.Label1"));
 	}

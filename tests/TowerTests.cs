@@ -57,14 +57,29 @@ public class TowerTests
 		Assert.True(OnlyTower().DamageLog > 0f);
 	}
 
-	// a flamethrower beside the road (short range) burns down the soldiers of wave 1 before any reaches the end
+	// a flamethrower's hit sets the soldier burning (BurningPower 2, doubled as the construction ends, for 3 s): it goes on after the tower is sold
 	[Fact]
-	public void FlameThrowerBesideTheRoadKillsSoldiers()
+	public void FlameThrowerHitBurnsOnAfterTheTowerIsSold()
 	{
 		StartLevel();
-		TestHost.Run("mouse -7.5 0.5", "key Alpha6", "wait 6", "click Managers ButtonClick_WAVE", "wait 25");
-		Assert.True(Count("Soldier_1") <= 1);
-		Assert.Contains("label_Health: HEALTH 20", TestHost.Run("show"));
+		TestHost.Run("mouse -7.5 0.5", "key Alpha6", "wait 6", "click Managers ButtonClick_WAVE");
+		UnitEnemy hit = null;
+		for (int i = 0; i < 900 && hit == null; i++)
+		{
+			TestHost.Run("frames 1");
+			hit = Managers.engineLevel.TargetListGround.FirstOrDefault(u => u.HealthCurrent < u.HealthFull);
+		}
+		TestHost.Run("key Backspace");
+		Assert.Equal(0, Count("TOWER_FLAMETHROWER(Clone)"));
+		float health = hit.HealthCurrent;
+		TestHost.Run("wait 1");
+		Assert.InRange(hit.HealthCurrent, health - 4.1f, health - 3.9f);
+		health = hit.HealthCurrent;
+		TestHost.Run("wait 3");
+		Assert.InRange(hit.HealthCurrent, health - 8.1f, health - 7f);
+		health = hit.HealthCurrent;
+		TestHost.Run("wait 1");
+		Assert.Equal(health, hit.HealthCurrent);
 	}
 
 	// select, upgrade with E, target type with Q, sell with Backspace
@@ -147,18 +162,16 @@ public class TowerTests
 		{
 			Managers.engineLevel.TargetListGround[i].HealthCurrent = 1000f + 100f * i;
 		}
-		Assert.Same(Choose(tower, EngineDefine.SEARCH_TARGET_TYPE.STRONG).Last(), tower.TargetUnitEnemy);
-		Assert.Same(Choose(tower, EngineDefine.SEARCH_TARGET_TYPE.WEAK).First(), tower.TargetUnitEnemy);
-		UnitEnemy nearest = Choose(tower, EngineDefine.SEARCH_TARGET_TYPE.NEAREST_TOWER).OrderBy(e => Vector2Distance(tower, e)).First();
+		Assert.Same(Choose(tower, "Strong").Last(), tower.TargetUnitEnemy);
+		Assert.Same(Choose(tower, "Weak").First(), tower.TargetUnitEnemy);
+		UnitEnemy nearest = Choose(tower, "NearestTower").OrderBy(e => Vector2Distance(tower, e)).First();
 		Assert.Same(nearest, tower.TargetUnitEnemy);
 	}
 
-	// the enemies in range after the tower searched again with this type, weakest first
-	static UnitEnemy[] Choose(Tower tower, EngineDefine.SEARCH_TARGET_TYPE type)
+	// the enemies in range after the selected tower's target type button was pressed, weakest first
+	static UnitEnemy[] Choose(Tower tower, string button)
 	{
-		tower.typeSearchTarget = type;
-		tower.ResetTarget();
-		TestHost.Run("frames 1");
+		TestHost.Run("click Managers ButtonClick_" + button, "frames 1");
 		UnitEnemy[] inRange = Managers.engineLevel.TargetListGround.Where(e => Vector2Distance(tower, e) <= tower.Dictionary_CurrentValue["FireRadius"]).OrderBy(e => e.HealthCurrent).ToArray();
 		Assert.True(inRange.Length >= 2);
 		return inRange;

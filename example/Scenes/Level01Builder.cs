@@ -40,12 +40,11 @@ public static partial class Level01Builder
 
 		// the canvas: screen-space, positions in pixels of the 1920x1080 screen
 		GameObject canvas = Go("Canvas", null);
-		el.CanvasRect = canvas.AddComponent<RectTransform>();
+		canvas.AddComponent<RectTransform>();
 		el.CanvasAC = canvas.AddComponent<Animator>();
 		Place(canvas, 960, 540, 1920, 1080);
 
 		GameObject up = Panel("Panel_Up", canvas, 960, 1040, 1920, 80);
-		el.Panel_Up = up;
 		el.label_Money = Label("label_Money", up);
 		el.label_Health = Label("label_Health", up);
 		el.label_Wave = Label("label_Wave", up);
@@ -62,7 +61,6 @@ public static partial class Level01Builder
 		el.buttonOptions = Btn("buttonOptions", el.Panel_Options);
 		el.label_Info_Wave = Label("label_Info_Wave", canvas);
 		el.label_Info_Air = Label("label_Info_Air", canvas);
-		el.label_UnitEnemyInfo = Label("label_UnitEnemyInfo", canvas);
 		el.label_GameLog = Label("label_GameLog", canvas, "LOG");
 		el.label_GameReplay = Label("label_GameReplay", canvas, "REPLAY");
 		el.Panel_FPS = Go("Panel_FPS", canvas);
@@ -138,7 +136,6 @@ public static partial class Level01Builder
 		sh.label_Coins = Label("label_Coins", shop);
 		sh.BtnTabStore = Data("BtnTabStore", shop, 1, "");
 		sh.BtnTabGetCoins = Data("BtnTabGetCoins", shop, 1, "");
-		Btn("Button_CloseShop", shop);
 		sh.TabStore = Go("TabStore", shop);
 		sh.TabGetCoins = Go("TabGetCoins", shop);
 		sh.InitScrollBarValue = new[] { Go("ScrollbarStore", sh.TabStore).AddComponent<Scrollbar>(), Go("ScrollbarCoins", sh.TabGetCoins).AddComponent<Scrollbar>() };
@@ -174,15 +171,10 @@ public static partial class Level01Builder
 		ea.SliderMusic.onValueChanged.AddListener(v => ea.MusicVolume());
 		ea.SliderSound.onValueChanged.AddListener(v => ea.SoundVolume());
 		el.SliderSpeed.onValueChanged.AddListener(v => el.GameSpeed());
-		Btn("Button_GameLog", setting);
-		Btn("Button_GameReplay", setting);
 
 		// the load-wave panel: one entry per wave made from ButtonClickGameWavePrefab
 		el.PanelGameLoadWave = Panel("PanelGameLoadWave", canvas, 960, 540, 800, 800);
 		el.ContentGameLoadWave = Go("ContentGameLoadWave", el.PanelGameLoadWave);
-		Btn("Button_GameLoad_Back", el.PanelGameLoadWave);
-		Btn("Button_RestoreSaveReplay", el.PanelGameLoadWave);
-		Btn("Button_DeleteSaveReplay", el.PanelGameLoadWave);
 		el.PanelGameLoadWave.SetActive(false);
 
 		el.LineBlackLeft = Panel("LineBlackLeft", canvas, 20, 540, 40, 1080);
@@ -233,7 +225,6 @@ public static partial class Level01Builder
 		dl.DifficultyHardValue = 1.5f;
 		dl.DifficultyNightmareValue = 2f;
 		dl.MapSize = new Vector2(64f, 64f);
-		dl.CameraDefaultPosition = Vector2.zero;
 		dl.StartCash = 400;
 		dl.HealthFull = 20;
 		dl.CountWaves = 3;
@@ -268,6 +259,7 @@ public static partial class Level01Builder
 		return road;
 	}
 
+	// found walking up from the program's folder or the current folder
 	static string LevelFolder()
 	{
 		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })

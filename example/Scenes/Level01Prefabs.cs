@@ -9,9 +9,7 @@ public static partial class Level01Builder
 {
 	static void BuildPrefabs(EngineLevel el, EngineTower et, EngineStrike es)
 	{
-		el.DataManagerPrefab = GameObject.CreatePrefab("DataManager");
-		el.DataManagerPrefab.tag = "DataManager";
-		el.DataManagerPrefab.AddComponent<DataManager>();
+		el.DataManagerPrefab = LevelSceneBuilder.DataManagerPrefab();
 
 		// enemies: blank sprites named as the enemy data asks
 		List<Sprite> sprites = new List<Sprite>();
@@ -140,7 +138,6 @@ public static partial class Level01Builder
 				MineStrike mine = p.AddComponent<MineStrike>();
 				mine.RadarObject = Go("RadarObject", p);
 				mine.radarEffectTargets = new[] { Go("radarEffectTarget", mine.RadarObject).AddComponent<ParticleSystem>() };
-				mine.ArrayParticle = new ParticleSystem[0];
 				mine.RadarLineTowerPrefab = radarLine;
 				mine.WeaponPrefab = WeaponPrefab<Weapon>("WeaponMine");
 				strike = mine;
@@ -222,10 +219,6 @@ public static partial class Level01Builder
 		t.spriteRadius.gameObject.SetActive(false);
 		GameObject canvas = Go("CanvasTower", p);
 		CanvasTower ct = canvas.AddComponent<CanvasTower>();
-		ct.progressHellFireStatus = Go("progressHellFireStatus", canvas).AddComponent<Image>();
-		ct.progressHellFireTransform = ct.progressHellFireStatus.rectTransform;
-		ct.progressUpgradeStatus = Go("progressUpgradeStatus", canvas).AddComponent<Image>();
-		ct.progressUpgradeTransform = ct.progressUpgradeStatus.rectTransform;
 		ct.buttonCollider = Go(name + ".buttonCollider", canvas).AddComponent<ButtonCollider>();
 		ct.buttonCollider.tower = t;
 		Go("FireRangeCollider", p).AddComponent<FireRangeCollider>().tower = t;

@@ -110,7 +110,6 @@ public static class LevelSceneBuilder
 		prefab.AddComponent<RectTransform>();
 		MapIconData item = prefab.AddComponent<MapIconData>();
 		item.imgIcon = UI("imgIcon", prefab.transform).AddComponent<Image>();
-		item.imgBorder = UI("imgBorder", prefab.transform).AddComponent<Image>();
 		item.imgBlack = UI("imgBlack", prefab.transform).AddComponent<Image>();
 		item.imgLock = UI("imgLock", prefab.transform).AddComponent<Image>();
 		item.txtLevelName = Label("txtLevelName", prefab.transform);

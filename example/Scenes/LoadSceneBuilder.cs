@@ -12,7 +12,6 @@ public static class LoadSceneBuilder
 		scene.labelInfo = LevelSceneBuilder.Label("labelInfo", canvas.transform);
 		scene.labelLoading = LevelSceneBuilder.Label("labelLoading", canvas.transform);
 		scene.labelPercent = LevelSceneBuilder.Label("labelPercent", canvas.transform);
-		scene.MinimumTimeLeftLoading = 3f;
 		scene.ImageBlackBackground = LevelSceneBuilder.BlackBackground(canvas.transform);
 	}
 }

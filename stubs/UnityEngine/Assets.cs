@@ -16,10 +16,6 @@ namespace UnityEngine
 			data = bytes;
 		}
 
-		public TextAsset(string name, string text) : this(name, Encoding.UTF8.GetBytes(text))
-		{
-		}
-
 		public byte[] bytes { get { return data; } }
 
 		public string text
@@ -30,8 +26,6 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(data, bom, data.Length - bom);
 			}
 		}
-
-		public override string ToString() { return text; }
 	}
 
 	// blank placeholder: nothing is drawn
@@ -57,14 +51,12 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly string[] TextExt = { ".txt", ".xml", ".json", ".bytes", ".csv", ".html", ".htm", ".yaml" };
-		static readonly string[] AudioExt = { ".wav", ".ogg", ".mp3", ".aif", ".aiff" };
-		static readonly string[] ImageExt = { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".gif", ".bmp" };
+		static readonly string[] TextExt = { ".txt", ".xml", ".json", ".bytes" };
 
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 		static string root;
 
-		// src/Assets/Resources, found walking up from the program's folder and the current folder
+		// src/Assets/Resources, found walking up from the program's folder or the current folder
 		static string Root
 		{
 			get
@@ -116,8 +108,6 @@ namespace UnityEngine
 		{
 			foreach (string e in entries)
 			{
-				if (!isDir && e.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
-					continue;
 				string n = isDir ? Path.GetFileName(e) : Path.GetFileNameWithoutExtension(e);
 				if (string.Equals(n, name, StringComparison.OrdinalIgnoreCase))
 					return e;
@@ -131,10 +121,8 @@ namespace UnityEngine
 			string name = Path.GetFileNameWithoutExtension(file);
 			if (Array.IndexOf(TextExt, ext) >= 0)
 				return new TextAsset(name, File.ReadAllBytes(file));
-			if (Array.IndexOf(AudioExt, ext) >= 0)
-				return new AudioClip(name, ext == ".wav" ? WavLength(File.ReadAllBytes(file)) : 0f);
-			if (Array.IndexOf(ImageExt, ext) >= 0)
-				return new Sprite(name);
+			if (ext == ".wav")
+				return new AudioClip(name, WavLength(File.ReadAllBytes(file)));
 			return null;
 		}
 

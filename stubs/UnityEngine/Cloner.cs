@@ -15,14 +15,7 @@ namespace UnityEngine
 		{
 			if ((object)original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null)
-			{
-				Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				CopyFields(original, copy, original.GetType(), typeof(Object), new Dictionary<object, object>(), 0, true);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<Component> sources = new List<Component>();
 			GameObject root = CloneTree(src, null, map, sources);
@@ -32,7 +25,7 @@ namespace UnityEngine
 			foreach (Component s in sources)
 			{
 				Component d = (Component)map[s];
-				CopyFields(s, d, s.GetType(), null, map, 0, s.GetType().Assembly == typeof(Object).Assembly);
+				CopyFields(s, d, s.GetType(), map, 0, s.GetType().Assembly == typeof(Object).Assembly);
 				if (s is Behaviour sb)
 					((Behaviour)d).enabled = sb.enabled;
 			}
@@ -44,7 +37,6 @@ namespace UnityEngine
 		{
 			GameObject dst = new GameObject(src.name);
 			dst.tag = src.tag;
-			dst.layer = src.layer;
 			dst.active = src.active;
 			map[src] = dst;
 			if (parent != null)
@@ -85,9 +77,9 @@ namespace UnityEngine
 		}
 
 		// the fields Unity serializes (all of a stand-in component's own state), level by level up to the engine's bases
-		static void CopyFields(object s, object d, Type type, Type stop, Dictionary<object, object> map, int depth, bool all)
+		static void CopyFields(object s, object d, Type type, Dictionary<object, object> map, int depth, bool all)
 		{
-			for (Type t = type; t != null && t != stop && !EngineBase(t); t = t.BaseType)
+			for (Type t = type; !EngineBase(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized && !all)
@@ -155,7 +147,7 @@ namespace UnityEngine
 				object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
 					? Activator.CreateInstance(type, true)
 					: System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-				CopyFields(v, copy, type, typeof(object), map, depth + 1, false);
+				CopyFields(v, copy, type, map, depth + 1, false);
 				return copy;
 			}
 			return Skip;

@@ -25,12 +25,6 @@ namespace UnityEngine
 			set { go.name = value; }
 		}
 
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return go.GetComponent<T>();
@@ -39,11 +33,6 @@ namespace UnityEngine
 		public T[] GetComponents<T>()
 		{
 			return go.GetComponents<T>();
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			return go.GetComponentsInChildren<T>(includeInactive);
 		}
 	}
 
@@ -91,7 +80,7 @@ namespace UnityEngine
 				Scheduler.Stop(routine);
 		}
 
-		public void StopAllCoroutines()
+		internal void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 				Scheduler.Stop(c);

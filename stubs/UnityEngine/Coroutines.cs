@@ -5,11 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -19,15 +15,15 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
+	public sealed class WaitForFixedUpdate
 	{
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
+	public sealed class WaitForEndOfFrame
 	{
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -42,7 +38,7 @@ namespace UnityEngine
 	}
 
 	// a scene loading in the background: progress stops at 0.9 until allowSceneActivation
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		internal string sceneName;
 		int steps;
@@ -55,7 +51,7 @@ namespace UnityEngine
 			get { return finished ? 1f : steps / 10f; }
 		}
 
-		public bool isDone
+		internal bool isDone
 		{
 			get { return finished; }
 		}

@@ -10,11 +10,6 @@ namespace UnityEngine
 			Console.Out.WriteLine(message == null ? "Null" : message.ToString());
 		}
 
-		public static void LogWarning(object message)
-		{
-			Log(message);
-		}
-
 		public static void LogError(object message)
 		{
 			Log(message);

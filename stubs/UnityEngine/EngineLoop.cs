@@ -21,20 +21,12 @@ namespace UnityEngine
 		{
 			Engine.Reset();
 		}
-
-		// what the player sends when the application is paused or resumed
-		public static void ApplicationPause(bool paused)
-		{
-			foreach (MonoBehaviour mb in Engine.behaviours.ToArray())
-				if (!mb.destroyed && mb.go.activeInHierarchy)
-					Engine.Call(mb, "OnApplicationPause", paused);
-		}
 	}
 
 	internal static class Engine
 	{
 		static readonly List<GameObject> live = new List<GameObject>();
-		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		internal static bool building, inFrame;
@@ -63,8 +55,8 @@ namespace UnityEngine
 			return live.ToArray();
 		}
 
-		// the magic method with that name and number of parameters, private and base-class ones included
-		static MethodInfo Method(Type type, string name, int parameters)
+		// the parameterless magic method with that name, private and base-class ones included
+		static MethodInfo Method(Type type, string name)
 		{
 			Dictionary<string, MethodInfo> byName;
 			if (!methods.TryGetValue(type, out byName))
@@ -73,26 +65,24 @@ namespace UnityEngine
 			if (!byName.TryGetValue(name, out m))
 			{
 				for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-					foreach (MethodInfo candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (candidate.Name == name && candidate.GetParameters().Length == parameters)
-							m = candidate;
+					m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				byName[name] = m;
 			}
 			return m;
 		}
 
 		// calls a magic method if the component has one; an exception is logged, as Unity does
-		internal static void Call(Component c, string name, params object[] args)
+		internal static void Call(Component c, string name)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null)
 				return;
-			MethodInfo m = Method(c.GetType(), name, args.Length);
+			MethodInfo m = Method(c.GetType(), name);
 			if (m == null)
 				return;
 			try
 			{
-				object r = m.Invoke(c, args);
+				object r = m.Invoke(c, null);
 				if (r is IEnumerator routine && !mb.destroyed)
 					mb.StartCoroutine(routine);
 			}

@@ -1,44 +1,28 @@
 // Stand-in for Unity: UnityEngine.EventSystems pointer events; the host sends them to the handlers.
 namespace UnityEngine.EventSystems
 {
-	public interface IEventSystemHandler
-	{
-	}
-
-	public interface IPointerDownHandler : IEventSystemHandler
+	public interface IPointerDownHandler
 	{
 		void OnPointerDown(PointerEventData eventData);
 	}
 
-	public interface IPointerUpHandler : IEventSystemHandler
+	public interface IPointerUpHandler
 	{
 		void OnPointerUp(PointerEventData eventData);
 	}
 
-	public interface IPointerEnterHandler : IEventSystemHandler
+	public interface IPointerEnterHandler
 	{
 		void OnPointerEnter(PointerEventData eventData);
 	}
 
-	public interface IDragHandler : IEventSystemHandler
+	public interface IDragHandler
 	{
 		void OnDrag(PointerEventData eventData);
 	}
 
-	public class EventSystem : UIBehaviour
-	{
-		public static EventSystem current { get; set; }
-	}
-
 	public class PointerEventData
 	{
-		readonly EventSystem eventSystem;
-
-		public PointerEventData(EventSystem eventSystem)
-		{
-			this.eventSystem = eventSystem;
-		}
-
 		public int pointerId { get; set; }
 	}
 }

@@ -20,10 +20,7 @@ namespace UnityEngine
 	public enum TouchPhase
 	{
 		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Stationary
 	}
 
 	public struct Touch
@@ -34,8 +31,8 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> fed = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
-		static readonly bool[] buttonsFed = new bool[3], buttonsHeld = new bool[3], buttonsDown = new bool[3], buttonsUp = new bool[3];
+		static readonly HashSet<KeyCode> fed = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
+		static readonly bool[] buttonsFed = new bool[3], buttonsHeld = new bool[3], buttonsUp = new bool[3];
 		static int touchesFed, touches, touchesBefore;
 
 		// screen coordinates; the host sets it
@@ -62,11 +59,7 @@ namespace UnityEngine
 		// at the start of each frame: what was fed becomes this frame's state and edges
 		internal static void NewFrame()
 		{
-			pressed.Clear();
 			released.Clear();
-			foreach (KeyCode k in fed)
-				if (!held.Contains(k))
-					pressed.Add(k);
 			foreach (KeyCode k in held)
 				if (!fed.Contains(k))
 					released.Add(k);
@@ -74,7 +67,6 @@ namespace UnityEngine
 			held.UnionWith(fed);
 			for (int i = 0; i < 3; i++)
 			{
-				buttonsDown[i] = buttonsFed[i] && !buttonsHeld[i];
 				buttonsUp[i] = !buttonsFed[i] && buttonsHeld[i];
 				buttonsHeld[i] = buttonsFed[i];
 			}
@@ -86,10 +78,9 @@ namespace UnityEngine
 		{
 			fed.Clear();
 			held.Clear();
-			pressed.Clear();
 			released.Clear();
 			for (int i = 0; i < 3; i++)
-				buttonsFed[i] = buttonsHeld[i] = buttonsDown[i] = buttonsUp[i] = false;
+				buttonsFed[i] = buttonsHeld[i] = buttonsUp[i] = false;
 			touchesFed = touches = touchesBefore = 0;
 			mousePosition = Vector3.zero;
 		}
@@ -97,11 +88,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key)
 		{
 			return held.Contains(key);
-		}
-
-		public static bool GetKeyDown(KeyCode key)
-		{
-			return pressed.Contains(key);
 		}
 
 		public static bool GetKeyUp(KeyCode key)
@@ -112,11 +98,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button)
 		{
 			return buttonsHeld[button];
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return buttonsDown[button];
 		}
 
 		public static bool GetMouseButtonUp(int button)

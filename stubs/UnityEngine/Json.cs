@@ -25,18 +25,12 @@ namespace UnityEngine
 			return (T)FromJson(json, typeof(T));
 		}
 
-		public static object FromJson(string json, Type type)
+		static object FromJson(string json, Type type)
 		{
 			if (string.IsNullOrEmpty(json))
 				return null;
 			using (JsonDocument doc = JsonDocument.Parse(json))
 				return ReadObject(doc.RootElement, type, null);
-		}
-
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			using (JsonDocument doc = JsonDocument.Parse(json))
-				ReadObject(doc.RootElement, objectToOverwrite.GetType(), objectToOverwrite);
 		}
 
 		// the fields Unity serializes: public or [SerializeField], not static, readonly or [NonSerialized]

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		// value kept with its type: "i:", "f:" or "s:" in front
+		// value kept with its type: "i:" or "s:" in front
 		static Dictionary<string, string> prefs;
 
 		static string FilePath
@@ -17,7 +17,7 @@ namespace UnityEngine
 		}
 
 		// drops the in-memory values; they are read again from the persistent folder
-		public static void Reload()
+		internal static void Reload()
 		{
 			prefs = null;
 		}
@@ -55,11 +55,6 @@ namespace UnityEngine
 			Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
-		}
-
 		public static void SetString(string key, string value)
 		{
 			Set(key, "s:" + value);
@@ -69,12 +64,6 @@ namespace UnityEngine
 		{
 			string v = Get(key, "i:");
 			return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			string v = Get(key, "f:");
-			return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
 		}
 
 		public static string GetString(string key, string defaultValue = "")
@@ -92,12 +81,6 @@ namespace UnityEngine
 		{
 			if (Prefs.Remove(key))
 				Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Prefs.Clear();
-			Save();
 		}
 
 		public static void Save()

@@ -5,20 +5,9 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		[Serializable]
 		public struct State
 		{
-			[SerializeField] int s0;
-			[SerializeField] int s1;
-			[SerializeField] int s2;
-			[SerializeField] int s3;
-
-			internal State(uint a, uint b, uint c, uint d) { s0 = (int)a; s1 = (int)b; s2 = (int)c; s3 = (int)d; }
-
-			internal uint this[int i]
-			{
-				get { return (uint)(i == 0 ? s0 : i == 1 ? s1 : i == 2 ? s2 : s3); }
-			}
+			internal uint x, y, z, w;
 		}
 
 		static uint x, y, z, w;
@@ -44,8 +33,8 @@ namespace UnityEngine
 
 		public static State state
 		{
-			get { return new State(x, y, z, w); }
-			set { x = value[0]; y = value[1]; z = value[2]; w = value[3]; }
+			get { return new State { x = x, y = y, z = z, w = w }; }
+			set { x = value.x; y = value.y; z = value.z; w = value.w; }
 		}
 
 		static uint Next()
@@ -59,7 +48,7 @@ namespace UnityEngine
 		}
 
 		// [0, 1] inclusive
-		public static float value
+		static float value
 		{
 			get { return (Next() & 0x7FFFFFu) / 8388607f; }
 		}

@@ -49,11 +49,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Renderer : Component
-	{
-	}
-
-	public class LineRenderer : Renderer
+	public class LineRenderer : Component
 	{
 		Vector3[] positions = new Vector3[0];
 		float startWidth, endWidth;
@@ -85,7 +81,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class SpriteRenderer : Renderer
+	public class SpriteRenderer : Component
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;

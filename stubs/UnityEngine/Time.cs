@@ -27,11 +27,6 @@ namespace UnityEngine
 			get { return unscaledFrameDelta; }
 		}
 
-		public static float time
-		{
-			get { return (float)(inFixedStep ? fixedClock : clock); }
-		}
-
 		internal static double timeAsDouble
 		{
 			get { return inFixedStep ? fixedClock : clock; }
@@ -47,7 +42,7 @@ namespace UnityEngine
 			get { return (float)(timeAsDouble - levelLoadClock); }
 		}
 
-		public static int frameCount { get; internal set; }
+		internal static int frameCount { get; set; }
 
 		internal static void Reset()
 		{

@@ -37,7 +37,7 @@ namespace UnityEngine
 			set { localPos = value; }
 		}
 
-		public Quaternion localRotation
+		internal Quaternion localRotation
 		{
 			get { return localRot; }
 			set { localRot = value; }
@@ -49,7 +49,7 @@ namespace UnityEngine
 			set { localScl = value; }
 		}
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
 		}
@@ -72,18 +72,12 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
-
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			return position + rotation * Vector3.Scale(lossyScale, p);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 local = Quaternion.Inverse(rotation) * (p - position);
 			Vector3 s = lossyScale;
@@ -101,7 +95,7 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public Transform root
+		internal Transform root
 		{
 			get { return parentTransform == null ? this : parentTransform.root; }
 		}
@@ -149,26 +143,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return children[index];
-		}
-
-		// a child by name, or a path of names separated by '/'
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				Transform found = null;
-				foreach (Transform c in t.children)
-					if (c.name == part)
-					{
-						found = c;
-						break;
-					}
-				if (found == null)
-					return null;
-				t = found;
-			}
-			return t;
 		}
 
 		public IEnumerator GetEnumerator()

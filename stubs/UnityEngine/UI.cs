@@ -41,7 +41,7 @@ namespace UnityEngine.Events
 			calls.Add(call);
 		}
 
-		public void Invoke(T0 arg0)
+		internal void Invoke(T0 arg0)
 		{
 			foreach (UnityAction<T0> call in calls.ToArray())
 				call(arg0);
@@ -79,11 +79,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class MaskableGraphic : Graphic
-	{
-	}
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField] string m_Text = "";
 
@@ -94,7 +90,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		[SerializeField] Sprite m_Sprite;
 		Sprite m_OverrideSprite;
@@ -173,11 +169,7 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public class SliderEvent : UnityEvent<float>
-		{
-		}
-
-		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+		public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
 	}
 
 	public class Scrollbar : Selectable

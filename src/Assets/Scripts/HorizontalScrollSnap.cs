@@ -38,9 +38,9 @@ public class HorizontalScrollSnap : MonoBehaviour
 		}
 	}
 
-	public void GoToScreen(int screen)
+	private void GoToScreen(int screen)
 	{
-		currentScreen = Mathf.Clamp(screen, 1, Mathf.Max(Screens, 1));
+		currentScreen = screen;
 		lerpTarget = ScreenPosition(currentScreen);
 		isLerp = true;
 	}

@@ -199,6 +199,8 @@ public class DataManager : MonoBehaviour, IGameManager
 	public int FPS { get; set; }
 	public int FPS_MIN { get; set; }
 	public int FPS_MAX { get; set; }
+	private int fpsFrames;
+	private float fpsTime;
 
 	public bool isConnected
 	{
@@ -260,6 +262,17 @@ public class DataManager : MonoBehaviour, IGameManager
 
 	void Update()
 	{
+		// кадры за секунду реального времени; EngineLevel сбрасывает FPS, FPS_MIN, FPS_MAX в 0
+		fpsFrames++;
+		fpsTime += Time.unscaledDeltaTime;
+		if (fpsTime >= 1f)
+		{
+			FPS = Mathf.RoundToInt(fpsFrames / fpsTime);
+			FPS_MIN = FPS_MIN == 0 ? FPS : Math.Min(FPS_MIN, FPS);
+			FPS_MAX = Math.Max(FPS_MAX, FPS);
+			fpsFrames = 0;
+			fpsTime = 0f;
+		}
 		if (ModifyUserData)
 		{
 			SaveUserData(false);
@@ -833,6 +846,12 @@ public class DataManager : MonoBehaviour, IGameManager
 		if (!string.IsNullOrEmpty(sceneName))
 		{
 			SceneManager.LoadScene(sceneName);
+			yield return null;
+			// сцена не загрузилась: текущая остаётся, проявляем её обратно
+			if (SceneManager.GetActiveScene().name != sceneName)
+			{
+				yield return FadeTransitionScene(image, 0f);
+			}
 		}
 	}
 	#endregion

@@ -422,18 +422,15 @@ public abstract class Tower : MonoBehaviour, IUnitBase
 	/// </summary>
 	public void NextTargetTypePriority(int index)
 	{
-		lock (SearchTargetTypeList)
+		int length = SearchTargetTypeList.Length;
+		if (index < 0 || index >= length || length < 2)
 		{
-			int length = SearchTargetTypeList.Length;
-			if (index < 0 || index >= length || length < 2)
-			{
-				return;
-			}
-			int next = (index + 1) % length;
-			EngineDefine.SEARCH_TARGET_PRIMARY targetType = SearchTargetTypeList[index];
-			SearchTargetTypeList[index] = SearchTargetTypeList[next];
-			SearchTargetTypeList[next] = targetType;
+			return;
 		}
+		int next = (index + 1) % length;
+		EngineDefine.SEARCH_TARGET_PRIMARY targetType = SearchTargetTypeList[index];
+		SearchTargetTypeList[index] = SearchTargetTypeList[next];
+		SearchTargetTypeList[next] = targetType;
 		ResetTarget();
 	}
 

@@ -117,6 +117,33 @@ public class Weapon : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Шаг полёта ракеты: пока идёт forwardTimeLeft - по направлению запуска со смещением offset, потом к TargetPoint.
+	/// true - снаряд долетел до TargetPoint
+	/// </summary>
+	protected bool FlightStep(Vector3 offset, ref float forwardTimeLeft, ref float traveled)
+	{
+		float step = Speed * Time.deltaTime;
+		Vector2 direction;
+		if (forwardTimeLeft > 0f)
+		{
+			forwardTimeLeft -= Time.deltaTime;
+			direction = ((Vector2)(WeaponTransform.rotation * Vector3.up) + (Vector2)offset * 0.5f).normalized;
+		}
+		else
+		{
+			if (Vector2.Distance(VirtualPosition, TargetPoint) <= step)
+			{
+				MoveTo(TargetPoint, VirtualAngle);
+				return true;
+			}
+			direction = (TargetPoint - VirtualPosition).normalized;
+		}
+		MoveTo(VirtualPosition + direction * step, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90f);
+		traveled += step;
+		return false;
+	}
+
+	/// <summary>
 	/// Вернуть снаряд в пул
 	/// </summary>
 	protected void ReturnToPool()

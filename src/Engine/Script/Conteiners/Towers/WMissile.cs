@@ -46,25 +46,11 @@ public class WMissile : Weapon
 			{
 				TargetPoint = Target.position;
 			}
-			float step = Speed * Time.deltaTime;
-			Vector2 direction;
-			if (forwardTimeLeft > 0f)
+			if (FlightStep(offsetMissleVector, ref forwardTimeLeft, ref traveled))
 			{
-				forwardTimeLeft -= Time.deltaTime;
-				direction = ((Vector2)(WeaponTransform.rotation * Vector3.up) + (Vector2)offsetMissleVector * 0.5f).normalized;
+				isHit = isTargetAlive;
+				break;
 			}
-			else
-			{
-				if (Vector2.Distance(VirtualPosition, TargetPoint) <= step)
-				{
-					MoveTo(TargetPoint, VirtualAngle);
-					isHit = isTargetAlive;
-					break;
-				}
-				direction = (TargetPoint - VirtualPosition).normalized;
-			}
-			MoveTo(VirtualPosition + direction * step, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90f);
-			traveled += step;
 			if (traveled > MaxTargetDistance * 2f)
 			{
 				break;
