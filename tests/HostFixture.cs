@@ -11,7 +11,9 @@ public static class TestHost
 	// a fresh persistent folder and engine, then the host started (LevelScene loaded)
 	public static void Begin()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "rtltd-tests", Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "rtltd-tests");
+		if (Directory.Exists(dir))
+			Directory.Delete(dir, true);
 		Directory.CreateDirectory(dir);
 		Application.persistentDataPath = dir;
 		EngineLoop.Reset();
