@@ -11,7 +11,7 @@ public static class TestHost
 	// a fresh persistent folder and engine, then the host started (LevelScene loaded)
 	public static void Begin()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "rtltd-tests");
+		string dir = Path.Combine(Path.GetTempPath(), "rtltd-tests-" + Environment.ProcessId);
 		if (Directory.Exists(dir))
 			Directory.Delete(dir, true);
 		Directory.CreateDirectory(dir);
