@@ -196,6 +196,12 @@ public static class Host
 					Console.WriteLine("pointer: " + objectName + " is not hit");
 					return;
 				}
+		// a pointer down or up is the mouse button's press or release: the event system sends it in the frame that sees it
+		if (evt == "down" || evt == "up")
+		{
+			Input.SetMouseButton(0, evt == "down");
+			EngineLoop.Frame();
+		}
 		PointerEventData data = new PointerEventData { pointerId = -1 };
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{

@@ -89,7 +89,10 @@ public class LevelSelectTests
 		int percent = int.Parse(shown.Split('\n').Single(l => l.StartsWith("labelPercent: ")).Substring(14).Replace("%", "").Trim());
 		Assert.InRange(percent, 1, 99);
 
-		shown = TestHost.Run("wait 5", "show");
+		// the percent climbs to 100 %, shown for a frame before the level comes
+		for (int i = 0; i < 600 && !shown.Contains("== scene Level 01"); i++)
+			shown += TestHost.Run("frames 1", "show");
+		Assert.Contains("labelPercent: 100 %", shown);
 		Assert.Contains("== scene Level 01", shown);
 	}
 

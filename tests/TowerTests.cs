@@ -42,8 +42,8 @@ public class TowerTests
 		Assert.Equal(1, Count("TOWER_LAZER(Clone)"));
 		Assert.Equal(0, Count("TOWER_MACHINE_GUN(Clone)"));
 
-		// the button pressed with the mouse, the tower dragged and released on free ground
-		TestHost.Run("mouse 3 7.5", "down", "click Managers ButtonClick_TOWER_BUY TOWER_ROCKET_LAUNCHER", "mouse 0 2", "frames 20", "up", "frames 2");
+		// the tower button pressed, the tower dragged and released on free ground
+		TestHost.Run("mouse 3 7.5", "pointer TOWER_ROCKET_LAUNCHER down", "mouse 0 2", "frames 20", "up", "frames 2");
 		Assert.Equal(150, Money());
 		Assert.Contains("TOWER_TORNADO is not interactable", TestHost.Run("click TOWER_TORNADO ButtonClick_TOWER_BUY TOWER_TORNADO"));
 	}

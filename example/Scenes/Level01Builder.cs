@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // The `Level 01` scene as its scene file holds it: the Managers object, the canvas, the camera, the roads and the prefabs.
@@ -95,6 +96,10 @@ public static partial class Level01Builder
 		for (int i = 0; i < Towers.Length; i++)
 		{
 			et.ButtonTowerObjects[i] = Data(Towers[i], towersPanel, 1, "").gameObject;
+			string tower = Towers[i];
+			EventTrigger.Entry pointerDown = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
+			pointerDown.callback.AddListener(e => et.ButtonClick_TOWER_BUY(tower));
+			et.ButtonTowerObjects[i].AddComponent<EventTrigger>().triggers.Add(pointerDown);
 		}
 		et.ImageUIPanel = new[] { strikePanel.GetComponent<Image>(), towersPanel.GetComponent<Image>(), up.GetComponent<Image>() };
 

@@ -265,6 +265,8 @@ namespace UnityEngine
 				Time.frameDelta = Time.FrameStep * Time.timeScale;
 				Time.clock += Time.frameDelta;
 				Input.NewFrame();
+				// a scene load allowed last frame activates now: last frame was drawn with the old scene
+				SceneManager.StepLoads();
 				RunStarts();
 				while (Time.fixedDeltaTime > 0f && Time.fixedClock + Time.fixedDeltaTime <= Time.clock + 1e-7)
 				{
@@ -278,7 +280,6 @@ namespace UnityEngine
 				ForEachStarted("Update");
 				Scheduler.Resume("update");
 				ForEachStarted("LateUpdate");
-				SceneManager.StepLoads();
 				Scheduler.Resume("end");
 				while (destroyQueue.Count > 0)
 				{
