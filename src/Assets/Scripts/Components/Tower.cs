@@ -260,15 +260,7 @@ public abstract class Tower : MonoBehaviour, IUnitBase
 		// поворот головы к цели
 		Vector2 vectorToTarget = TargetUnitEnemy.VirtualPosition - VirtualPosition;
 		float angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg - 90f;
-		float deltaAngle = (angle - VirtualAngle) % 360f;
-		if (deltaAngle > 180f)
-		{
-			deltaAngle -= 360f;
-		}
-		else if (deltaAngle < -180f)
-		{
-			deltaAngle += 360f;
-		}
+		float deltaAngle = Mathf.DeltaAngle(VirtualAngle, angle);
 		VirtualAngle += deltaAngle * Mathf.Clamp01(EngineDefine.MAX_SPEED_OF_ROTATION_ANGLE * deltaTime);
 		(gTower != null ? gTower : gMount).transform.eulerAngles = new Vector3(0, 0, VirtualAngle);
 

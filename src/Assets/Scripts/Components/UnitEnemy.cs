@@ -245,15 +245,7 @@ public class UnitEnemy : MonoBehaviour
 	// поворот к направлению движения не быстрее ROTATION_VELOSITY
 	private void Turn(float targetAngle, float dt)
 	{
-		float delta = (targetAngle - VirtualAngle) % 360f;
-		if (delta > 180f)
-		{
-			delta -= 360f;
-		}
-		else if (delta < -180f)
-		{
-			delta += 360f;
-		}
+		float delta = Mathf.DeltaAngle(VirtualAngle, targetAngle);
 		VirtualAngle += Mathf.Clamp(delta, -ROTATION_VELOSITY * dt, ROTATION_VELOSITY * dt);
 	}
 
