@@ -118,10 +118,13 @@ public static class Host
 			Walk(c, list);
 	}
 
+	// NAME, or NAME#N: the Nth active object of that name
 	static GameObject Named(string name, string command)
 	{
+		int hash = name.LastIndexOf('#'), n = 1;
+		string plain = hash > 0 && int.TryParse(name.Substring(hash + 1), out n) ? name.Substring(0, hash) : name;
 		foreach (GameObject go in ActiveObjects())
-			if (go.name == name)
+			if (go.name == plain && --n <= 0)
 				return go;
 		Console.WriteLine(command + ": no active object " + name);
 		return null;

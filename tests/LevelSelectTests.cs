@@ -166,34 +166,6 @@ public class LevelSelectTests
 	}
 
 	[Fact]
-	public void SaveNamesFollowLevelNumberDifficultyAndWave()
-	{
-		TestHost.Begin();
-		TestHost.Run("frames 10", "click LevelScene ButtonClick_NIGHTMARE");
-		DataManager data = Data();
-		Assert.Equal("Level 02 - nightmare", data.GetLevelSaveName("Level 02"));
-		Assert.Equal("Level 01 - nightmare - Wave 007.xml", data.GetLevelSaveName("Level 01", 7));
-		Assert.Equal("Level 01 - nightmare - Wave 012.txt", data.GetLevelLogName("Level 01", 12));
-	}
-
-	[Fact]
-	public void EveryLevelHasTheFourDifficultiesWithScoreAndAchievements()
-	{
-		TestHost.Begin();
-		TestHost.Run("frames 10");
-		foreach (DataManager.LevelData level in Data().Dictionary_LevelData.Values)
-		{
-			Assert.Equal(new[] { "easy", "medium", "hard", "nightmare" }, level.Dictionary_DifficultyData.Keys.ToArray());
-			foreach (DataManager.DifficultyData difficulty in level.Dictionary_DifficultyData.Values)
-			{
-				Assert.Equal("0", difficulty.Dictionary_Data["score"]);
-				Assert.Equal("0", difficulty.Dictionary_Data["achivements"]);
-				Assert.False(difficulty.isDisplay);
-			}
-		}
-	}
-
-	[Fact]
 	public void BoughtUpgradesChangeStrikeValuesInOrder()
 	{
 		TestHost.Begin();

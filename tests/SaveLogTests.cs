@@ -165,6 +165,7 @@ public class SaveLogTests
 		TestHost.Run("load Level 01", "frames 120");
 		Assert.Equal(0.25f, Managers.dataManager.UserData.MusicVolume);
 		Assert.Equal(0.5f, Managers.engineAudio.SliderSound.value);
+		Assert.Equal(new[] { 0.25f, 0.5f, 0.5f }, new[] { Managers.engineAudio.MusicFx.volume, Managers.engineAudio.SoundFx.volume, Managers.engineAudio.VoiceFx.volume });
 		Assert.Null(Managers.engineAudio.VOICE_CONSTRUCTION_COMPLETE);
 	}
 }

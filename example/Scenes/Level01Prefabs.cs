@@ -63,6 +63,7 @@ public static partial class Level01Builder
 					pool.particles = new[] { Go("particles", p).AddComponent<ParticleSystem>() };
 					pool.sound = p.AddComponent<AudioSource>();
 					pool.sound.clip = new AudioClip(kind, 1f);
+					p.AddComponent<LightEffect>();
 					explosions[kind] = new[] { p };
 				}
 				f.SetValue(el, explosions[kind]);

@@ -70,6 +70,9 @@ public class Managers : MonoBehaviour
 				}
 			}
 		}
+		// сохранённая громкость доходит до каналов, как от ползунков
+		engineAudio.SoundVolume();
+		engineAudio.MusicVolume();
 		isGameWork();
 	}
 
