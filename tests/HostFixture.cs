@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,7 @@ public static class TestHost
 			Directory.Delete(dir, true);
 		Directory.CreateDirectory(dir);
 		Application.persistentDataPath = dir;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		EngineLoop.Reset();
 		Host.Start();
 	}
@@ -36,5 +38,17 @@ public static class TestHost
 			Console.SetOut(before);
 		}
 		return output.ToString();
+	}
+}
+
+// runs a host command inside the next frame's Update, where Unity's event system sends its clicks
+public class CommandInUpdate : MonoBehaviour
+{
+	public string Command;
+
+	void Update()
+	{
+		Host.Run(Command);
+		Destroy(gameObject);
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -64,10 +65,36 @@ public class LevelTests
 		Assert.Equal(new[] { "BUTTON_SPRITE_WAVE_OFF", "BUTTON_SPRITE_WAVE_ON" }, sprites.OrderBy(s => s));
 	}
 
+	// a managers object without a shop, as the game-work check allows: the other managers start
+	[Fact]
+	public void LevelWithoutShopStartsItsManagers()
+	{
+		TestHost.Begin();
+		GameObject managers = null;
+		SceneManager.RegisterScene("Level 01", () =>
+		{
+			Level01Builder.Build();
+			managers = GameObject.Find("Managers");
+			Object.Destroy(managers.GetComponent<EngineShop>());
+			managers.SetActive(false);
+		});
+		TestHost.Run("load Level 01", "frames 1");
+		managers.SetActive(true);
+		string shown = TestHost.Run("frames 120", "show");
+		Assert.Equal(ManagerStatus.Started, Managers.engineAudio.status);
+		Assert.Contains("label_Wave: WAVE 1 / 3", shown);
+	}
+
 	[Fact]
 	public void WavesSpawnGroupsInFormationAlongTheirLanes()
 	{
 		TestHost.Begin();
+		// the wave generator XML's difficulties (hard 1.5) replace the scene's
+		SceneManager.RegisterScene("Level 01", () =>
+		{
+			Level01Builder.Build();
+			GameObject.Find("Managers").GetComponent<DataLevel>().DifficultyHardValue = 3f;
+		});
 		string shown = TestHost.Run("frames 60", "click LevelScene ButtonClick_HARD", "load Level 01", "frames 120", "click Managers ButtonClick_WAVE", "frames 3", "show", "objects Soldier_1");
 		Assert.Contains("label_Info_Air: AIR RAID IN 1 WAVE", shown);
 		Assert.DoesNotContain("PRESS THE WAVE BUTTON", shown);

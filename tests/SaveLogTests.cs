@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -36,6 +37,8 @@ public class SaveLogTests
 	public void AutoSaveAtEachWaveAndContinueRestoresIt()
 	{
 		TestHost.Begin();
+		// a device whose locale writes a decimal comma
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		TestHost.Run("frames 60", "click LevelScene ButtonClick_PlayGame", "wait 8", "mouse 0 7.5", "key Alpha3",
 			"click Managers ButtonClick_Shop", "click Managers ButtonClick_BuyWeapons STRIKE_MINE", "click Managers ButtonClick_Shop", "click Managers ButtonClick_WAVE", "wait 30");
 		Camera.main.orthographicSize = 12f;

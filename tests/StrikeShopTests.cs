@@ -122,7 +122,9 @@ public class StrikeShopTests
 	public void StrikeReloadRaisesItsUpgradeLevel()
 	{
 		StartInShop();
-		string shown = TestHost.Run("click Managers ButtonClick_BuyWeapons STRIKE_MINE", "click Managers ButtonClick_Shop", "wait 10", "show");
+		// bought in a frame's Update: the strike's Start comes the next frame
+		new GameObject("ClickBuy").AddComponent<CommandInUpdate>().Command = "click Managers ButtonClick_BuyWeapons STRIKE_MINE";
+		string shown = TestHost.Run("frames 1", "click Managers ButtonClick_Shop", "wait 10", "show");
 		Assert.Contains("STRIKE_MINE.Label2: \n", shown);
 		shown = TestHost.Run("click Managers ButtonClick_WAVE", "wait 10", "show");
 		Assert.InRange(Number(shown, "STRIKE_MINE.Label2"), 48, 50);
@@ -136,6 +138,16 @@ public class StrikeShopTests
 		Assert.Equal(300f, GameObject.Find("WeaponMine(Clone)").GetComponent<Weapon>().Dictionary_CurrentValue["Power"]);
 	}
 
+	// a bought reload upgrade (-10 %) counts once: 18 s, not 16.2 s
+	[Fact]
+	public void BoughtReloadUpgradeShortensTheStrikeReloadOnce()
+	{
+		StartInShop();
+		Managers.dataManager.UserData.Upgrades.Add("STRIKE_MINE_RELOAD_1");
+		string shown = TestHost.Run("click Managers ButtonClick_BuyWeapons STRIKE_MINE", "click Managers ButtonClick_Shop", "click Managers ButtonClick_WAVE", "wait 9", "show");
+		Assert.InRange(Number(shown, "STRIKE_MINE.Label2"), 48, 50);
+	}
+
 	// the radar must cover a tower: upgrade raises its stage, hellfire sets it on fire
 	[Fact]
 	public void TowerStrikesUpgradeAndSetHellfireOnTowersUnderTheRadar()
@@ -147,6 +159,10 @@ public class StrikeShopTests
 		// nothing under the radar: the strike stays
 		string shown = TestHost.Run(Aim("STRIKE_TOWER_UPGRADE", 10f, -8f).Concat(new[] { "frames 2", "show" }).ToArray());
 		Assert.Contains("STRIKE_TOWER_UPGRADE.Label1: 1", shown);
+		// aimed at the tower, then moved away before the release
+		shown = TestHost.Run("click STRIKE_TOWER_UPGRADE ButtonClick_Down", "mouse 0.5 7", "down", "mouse 10 -8", "up", "frames 2", "show");
+		Assert.Contains("STRIKE_TOWER_UPGRADE.Label1: 1", shown);
+		Assert.Equal(0, tower.UpgradeStage);
 
 		shown = TestHost.Run(Aim("STRIKE_TOWER_UPGRADE", 0.5f, 7f).Concat(new[] { "wait 8", "show" }).ToArray());
 		Assert.DoesNotContain("STRIKE_TOWER_UPGRADE.Label1: 1", shown);

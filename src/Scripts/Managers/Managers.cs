@@ -39,7 +39,10 @@ public class Managers : MonoBehaviour
 		startSequence.Add(engineLevel);
 		startSequence.Add(engineTower);
 		startSequence.Add(engineStrike);
-		startSequence.Add(engineShop);
+		if (engineShop != null)
+		{
+			startSequence.Add(engineShop);
+		}
 		startSequence.Add(engineAudio);
 
 		StartCoroutine(StartupManagers());

@@ -29,8 +29,8 @@ public abstract class Tower : MonoBehaviour, IUnitBase
 	public SpriteRenderer spriteBaseRadius;
 	public SpriteRenderer spriteRadius;
 
-	public Color radarSuccess = new Color(0.549019623f, 0.549019623f, 0.8627451f, 128.0f);
-	public Color radarError = new Color(0.7843137f, 0.2352941f, 0.2352941f, 128.0f);
+	public Color radarSuccess = new Color(0.549019623f, 0.549019623f, 0.8627451f, 0.5019608f);
+	public Color radarError = new Color(0.7843137f, 0.2352941f, 0.2352941f, 0.5019608f);
 
 	Dictionary<string, float> Dictionary_DefaultValue;
 	public Dictionary<string, float> Dictionary_CurrentValue;
