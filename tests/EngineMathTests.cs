@@ -10,10 +10,10 @@ public class EngineMathTests
 	[InlineData(0f, 1f, -Math.PI)]
 	[InlineData(-1f, 0f, -Math.PI / 2)]
 	[InlineData(1f, 1f, 3 * Math.PI / 4)]
-	public void GetAngelCoversEachBranch(float x, float y, double expected)
+	public void GetAngleCoversEachBranch(float x, float y, double expected)
 	{
-		Assert.Equal(expected, EngineMath.GetAngel(x, y), 4);
-		Assert.Equal(expected, EngineMath.GetAngel(new Vector2(x, y)), 4);
+		Assert.Equal(expected, EngineMath.GetAngle(x, y), 4);
+		Assert.Equal(expected, EngineMath.GetAngle(new Vector2(x, y)), 4);
 	}
 
 	[Theory]
