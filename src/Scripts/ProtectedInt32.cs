@@ -5,7 +5,7 @@ using UnityEngine;
 [Serializable]
 public class ProtectedInt32
 {
-	private static readonly System.Random keys = new System.Random();
+	private static readonly System.Random random = new System.Random();
 
 	[SerializeField]
 	private int encrypted;
@@ -18,7 +18,7 @@ public class ProtectedInt32
 		get { return encrypted ^ key; }
 		set
 		{
-			key = keys.Next();
+			key = random.Next();
 			encrypted = value ^ key;
 		}
 	}
