@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 7: saves, the load-wave panel, game log and replay, screenshot, sound and music in the Level 01 scene
+// Saves, the load-wave panel, game log and replay, screenshot, sound and music in the Level 01 scene
 public class SaveLogTests
 {
 	const string Save1 = "Level 01 - medium - Wave 001.xml", Save2 = "Level 01 - medium - Wave 002.xml";

@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Issue 6: the shop, the strikes of the strike panel, the player strikes and the bonus strikes, played through the host
+// The shop, the strikes of the strike panel, the player strikes and the bonus strikes, played through the host
 public class StrikeShopTests
 {
 	// Level 01 loaded, 500 coins, 400 money; the shop open

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 5: towers in the Level 01 scene, played through the host
+// Towers in the Level 01 scene, played through the host
 public class TowerTests
 {
 	// Level 01 loaded; 400 money at start

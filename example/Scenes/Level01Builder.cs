@@ -127,7 +127,7 @@ public static partial class Level01Builder
 		et.progressUpgrade = Slide("progressUpgrade", right, 0f, 1f);
 		et.labelProgressUpgrade = Label("labelProgressUpgrade", et.progressUpgrade.gameObject);
 		et.BtnTargetPriorityList = new ButtonData[3];
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < et.BtnTargetPriorityList.Length; i++)
 		{
 			et.BtnTargetPriorityList[i] = Data("BtnTargetPriority_" + i, right, 0, "");
 		}

@@ -6,25 +6,25 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		static string dataPath;
+		static string persistentPath;
 
 		// Unity's Linux player folder; tests point it at a fresh folder
 		public static string persistentDataPath
 		{
 			get
 			{
-				if (dataPath == null)
+				if (persistentPath == null)
 				{
 					string home = Environment.GetEnvironmentVariable("HOME");
 					if (string.IsNullOrEmpty(home))
 						home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
-					dataPath = Path.Combine(home, ".config", "unity3d", "Program");
+					persistentPath = Path.Combine(home, ".config", "unity3d", "Program");
 				}
-				return dataPath;
+				return persistentPath;
 			}
 			set
 			{
-				dataPath = value;
+				persistentPath = value;
 				PlayerPrefs.Reload();
 			}
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Unity: Screen (size set by the host).
+// Stand-in for Unity: Screen (a fixed 1920x1080 screen).
 namespace UnityEngine
 {
 	public static class Screen
